@@ -1,0 +1,10 @@
+namespace NationalInstruments.PackageManagement.UI.Shared
+{
+  public enum ProtocolController
+  {
+    NotSet,
+    DisplayStoreItem,
+    InstallStoreMajorVersion,
+    SearchStoreItem,
+  }
+}
