@@ -13,7 +13,7 @@ namespace NationalInstruments.PackageManagement.UI
         #region Members
 
         private static readonly string _niDomain = "vendor.example";
-        private static readonly string _productReference = "com-ni-package_manager-18.5";
+        private static readonly string _productReference = Shared.NIPkgProductReference.ProductReference;
         private static readonly string _prodrefParam = "prodref=";
 
         #endregion
@@ -56,7 +56,7 @@ namespace NationalInstruments.PackageManagement.UI
                     url = AddNIPMProductReference(url);
                 }
 
-                Process.Start(url);
+                Process.Start(new ProcessStartInfo(url) { UseShellExecute = true });
             }
             catch (Exception ex)
             {

@@ -1,0 +1,10 @@
+namespace NationalInstruments.PackageManagement.UI
+{
+    /// <summary>
+    /// The metadata of an installed package.
+    /// </summary>
+    public class PackageMetadataViewModel : BaseViewModel
+    {
+        public string Version { get; set; }
+    }
+}
