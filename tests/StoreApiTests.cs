@@ -62,6 +62,20 @@ namespace NationalInstruments.PackageManagement.Tests
                 Values.TryGetValue(valueName, out var value) ? value : defaultValue;
         }
 
+        private class NullAnswer : IStoreRequestExecutor
+        {
+            public event EventHandler<ProxyAuthenticationRequiredEventArgs> ProxyAuthenticationRequired { add { } remove { } }
+
+            public TimeSpan Timeout { get; set; }
+
+            public Task<string> ExecuteJsonRequest(Uri requestUri, string getParameters, HttpContent postParameters, Dictionary<string, string> requestHeaders = null) =>
+                Task.FromResult("null");
+
+            public void Dispose()
+            {
+            }
+        }
+
         [Fact]
         public async Task LocatesTheStoreAndReportsProgress()
         {
@@ -154,6 +168,10 @@ namespace NationalInstruments.PackageManagement.Tests
                 Assert.Equal(new DateTime(2026, 5, 4, 10, 0, 0, DateTimeKind.Utc), item.LastUpdated.ToUniversalTime());
                 Assert.Equal(new[] { "2026 Q2", "2025 Q3" }, item.DownloadItems.Select(download => download.DownloadItemVersion));
                 await Assert.ThrowsAsync<HttpRequestException>(() => api.GetItemAsync(new StoreParameters { ItemId = 999 }));
+
+                api.RequestExecutor = new NullAnswer();
+                var error = await Assert.ThrowsAsync<StoreApiException>(() => api.GetItemAsync(new StoreParameters { ItemId = 999 }));
+                Assert.Equal(StoreApiException.StoreApiError.StoreItemNotFound, error.Error);
             }
         }
 

@@ -228,7 +228,7 @@ namespace NationalInstruments.PackageManagement.Store
 
                 return deserializedResponse;
             }
-            catch (Exception ex)
+            catch (Exception ex) when (!(ex is StoreApiException))
             {
                 throw new InvalidResponseException("GetItem", jsonString, ex);
             }
