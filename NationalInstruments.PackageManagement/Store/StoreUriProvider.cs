@@ -93,23 +93,23 @@ namespace NationalInstruments.PackageManagement.Store
 
                 // http://<url>/<version>/<locale>/items/related
                 case StoreRequestType.SearchPackage:
-                    return new Uri(uriBase, string.Format("{0}/{1}/items/related", new object[] { Version, Locale }));
+                    return new Uri(uriBase, string.Format("{0}/{1}/items/related", Version, Locale));
 
                 // http://<url>/<version>/<locale>/items
                 case StoreRequestType.Items:
-                    return new Uri(uriBase, string.Format("{0}/{1}/items", new object[] { Version, Locale }));
+                    return new Uri(uriBase, string.Format("{0}/{1}/items", Version, Locale));
 
                 // http://<url>/<version>/<locale>/items/<itemId>
                 case StoreRequestType.Item:
-                    return new Uri(uriBase, string.Format("{0}/{1}/items/{2}", new object[] { Version, Locale, parameters.ItemId }));
+                    return new Uri(uriBase, string.Format("{0}/{1}/items/{2}", Version, Locale, parameters.ItemId));
 
                 // http://<url>/<version>/<locale>/analytics/download/started
                 case StoreRequestType.AnalyticsDownloadStarted:
-                    return new Uri(uriBase, string.Format("{0}/{1}/analytics/download/started", new object[] { Version, Locale }));
+                    return new Uri(uriBase, string.Format("{0}/{1}/analytics/download/started", Version, Locale));
 
                 // http://<url>/<version>/<locale>/analytics/download/completed
                 case StoreRequestType.AnalyticsDownloadCompleted:
-                    return new Uri(uriBase, string.Format("{0}/{1}/analytics/download/completed", new object[] { Version, Locale }));
+                    return new Uri(uriBase, string.Format("{0}/{1}/analytics/download/completed", Version, Locale));
             }
 
             throw new StoreApiException(StoreApiException.StoreApiError.InvalidRequestType, new string[] { requestType.ToString() }, null);

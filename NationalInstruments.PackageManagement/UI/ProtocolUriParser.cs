@@ -127,11 +127,10 @@ namespace NationalInstruments.PackageManagement.UI
         // through any safe guards?)
         private bool IsValidStoreItemId(string storeItemId)
         {
-            int unused;
             return !storeItemId.Contains(" ")
                    && !storeItemId.Contains("/")
                    && !UrlHandler.IsUrlEncoded(storeItemId)
-                   && Int32.TryParse(storeItemId, out unused);
+                   && Int32.TryParse(storeItemId, out _);
         }
 
         #endregion

@@ -40,8 +40,7 @@ namespace NationalInstruments.PackageManagement.Store.Models
         [OnDeserialized]
         private void OnDeserialized(StreamingContext context)
         {
-            AnalyticsDownloadCompletedStatus tmpStatus;
-            this.Status = String.IsNullOrEmpty(this.StatusString) == false && Enum.TryParse<AnalyticsDownloadCompletedStatus>(this.StatusString, true, out tmpStatus) ? tmpStatus : 0;
+            this.Status = !String.IsNullOrEmpty(this.StatusString) && Enum.TryParse(this.StatusString, true, out AnalyticsDownloadCompletedStatus status) ? status : AnalyticsDownloadCompletedStatus.Succeeded;
         }
     }
 }

@@ -28,7 +28,7 @@ namespace NationalInstruments.PackageManagement.Store.Models
 
         public override bool Equals(object other)
         {
-            return other is StoreIdValue && this.Equals((StoreIdValue)other);
+            return other is StoreIdValue storeIdValue && this.Equals(storeIdValue);
         }
 
         public override int GetHashCode()

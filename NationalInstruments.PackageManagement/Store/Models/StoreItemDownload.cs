@@ -33,14 +33,14 @@ namespace NationalInstruments.PackageManagement.Store.Models
             {
                 DateTime dtDate;
 
-                DateTime.TryParseExact(this.LastUpdatedString, "yyyy-MM-ddTHH:mm:ssK", CultureInfo.InvariantCulture,
+                DateTime.TryParseExact(this.LastUpdatedString, StoreItem.DateTimeFormat, CultureInfo.InvariantCulture,
                     DateTimeStyles.AssumeUniversal, out dtDate);
 
                 return dtDate;
             }
             set
             {
-                this.LastUpdatedString = value.ToString("yyyy-MM-ddTHH:mm:ssK");
+                this.LastUpdatedString = value.ToString(StoreItem.DateTimeFormat);
             }
         }
 

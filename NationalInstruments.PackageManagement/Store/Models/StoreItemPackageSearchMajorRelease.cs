@@ -27,10 +27,10 @@ namespace NationalInstruments.PackageManagement.Store.Models
       get
       {
         DateTime converted;
-        DateTime.TryParseExact(LastUpdatedString, "yyyy-MM-ddTHH:mm:ssK", CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal, out converted);
+        DateTime.TryParseExact(LastUpdatedString, StoreItem.DateTimeFormat, CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal, out converted);
         return converted;
       }
-      set => LastUpdatedString = value.ToString("yyyy-MM-ddTHH:mm:ssK");
+      set => LastUpdatedString = value.ToString(StoreItem.DateTimeFormat);
     }
 
     [DataMember(Name = "isSuite")]

@@ -52,14 +52,14 @@ namespace NationalInstruments.PackageManagement.Store.Models
             {
                 DateTime dtDate;
 
-                DateTime.TryParseExact(this.UpdateDateString, "yyyy-MM-ddTHH:mm:ssK", CultureInfo.InvariantCulture,
+                DateTime.TryParseExact(this.UpdateDateString, StoreItem.DateTimeFormat, CultureInfo.InvariantCulture,
                     DateTimeStyles.AssumeUniversal, out dtDate);
 
                 return dtDate;
             }
             set
             {
-                this.UpdateDateString = value.ToString("yyyy-MM-ddTHH:mm:ssK");
+                this.UpdateDateString = value.ToString(StoreItem.DateTimeFormat);
             }
         }
 

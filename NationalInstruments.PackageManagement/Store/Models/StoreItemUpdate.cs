@@ -51,7 +51,7 @@ namespace NationalInstruments.PackageManagement.Store.Models
             {
                 DateTime dtDate;
 
-                DateTime.TryParseExact(this.ReleaseDateString, "yyyy-MM-ddTHH:mm:ssK", CultureInfo.InvariantCulture,
+                DateTime.TryParseExact(this.ReleaseDateString, StoreItem.DateTimeFormat, CultureInfo.InvariantCulture,
                     DateTimeStyles.AssumeUniversal, out dtDate);
 
                 return dtDate;
