@@ -157,13 +157,11 @@ namespace NationalInstruments.PackageManagement.Store
                 throw new ArgumentNullException(nameof(storeParameters));
             }
 
-            var requestType = StoreRequestType.Categories;
-            var jsonString = await GetJsonStringAsync(requestType, storeParameters);
+            var jsonString = await GetJsonStringAsync(StoreRequestType.Categories, storeParameters);
 
             try
             {
-                var deserializedResponse = JsonSerializer.Deserialize<List<StoreCategory>>(jsonString);
-                return deserializedResponse;
+                return JsonSerializer.Deserialize<List<StoreCategory>>(jsonString);
             }
             catch (Exception ex)
             {
@@ -186,13 +184,11 @@ namespace NationalInstruments.PackageManagement.Store
                 throw new ArgumentNullException(nameof(storeParameters));
             }
 
-            var requestType = StoreRequestType.Items;
-            var jsonString = await GetJsonStringAsync(requestType, storeParameters);
+            var jsonString = await GetJsonStringAsync(StoreRequestType.Items, storeParameters);
 
             try
             {
-                var deserializedResponse = JsonSerializer.Deserialize<StoreItemsResponse>(jsonString);
-                return deserializedResponse;
+                return JsonSerializer.Deserialize<StoreItemsResponse>(jsonString);
             }
             catch (Exception ex)
             {
@@ -215,8 +211,7 @@ namespace NationalInstruments.PackageManagement.Store
                 throw new ArgumentNullException(nameof(storeParameters));
             }
 
-            var requestType = StoreRequestType.Item;
-            var jsonString = await GetJsonStringAsync(requestType, storeParameters);
+            var jsonString = await GetJsonStringAsync(StoreRequestType.Item, storeParameters);
 
             try
             {
@@ -253,13 +248,11 @@ namespace NationalInstruments.PackageManagement.Store
                 throw new ArgumentNullException("storeParameters.PackageName");
             }
 
-            var requestType = StoreRequestType.SearchPackage;
-            var jsonString = await GetJsonStringAsync(requestType, storeParameters);
+            var jsonString = await GetJsonStringAsync(StoreRequestType.SearchPackage, storeParameters);
 
             try
             {
-                var deserializedResponse = JsonSerializer.Deserialize<StorePackageSearchResponse>(jsonString);
-                return deserializedResponse;
+                return JsonSerializer.Deserialize<StorePackageSearchResponse>(jsonString);
             }
             catch (Exception ex)
             {
@@ -300,8 +293,7 @@ namespace NationalInstruments.PackageManagement.Store
 
             try
             {
-                var deserializedResponse = JsonSerializer.Deserialize<AnalyticsResponse>(jsonString);
-                return deserializedResponse;
+                return JsonSerializer.Deserialize<AnalyticsResponse>(jsonString);
             }
             catch (Exception ex)
             {
@@ -348,12 +340,11 @@ namespace NationalInstruments.PackageManagement.Store
             }
             using (var postParameters = storeParameters.CreateDisposablePostParameters())
             {
-                var jsonString = await RequestExecutor.ExecuteJsonRequest(
+                return await RequestExecutor.ExecuteJsonRequest(
                     storeUri,
                     storeParameters.GetParameters,
                     postParameters,
                     additionalHeaders);
-                return jsonString;
             }
         }
     }

@@ -72,14 +72,12 @@ namespace NationalInstruments.PackageManagement.Store
             };
 
             var searchResults = await _storeApi.SearchPackageAsync(storeParameters);
-            var releases = searchResults.Results;
-            var release = releases.Where(
-                (StoreItemPackageSearchMajorRelease r) => r.MatchedPackages.Any(
-                        (StorePackage p) => p.Version == installedStorePackage.Version))
+            return searchResults.Results.Where(
+                r => r.MatchedPackages.Any(
+                        p => p.Version == installedStorePackage.Version))
                 .FirstOrDefault(
-                    (StoreItemPackageSearchMajorRelease r) => r.VirtualProductPackageName == installedStorePackage.Name)
+                    r => r.VirtualProductPackageName == installedStorePackage.Name)
                         ?? new StoreItemPackageSearchMajorRelease { Feeds = new List<StoreItemFeed>() };
-            return release;
         }
 
         /// <summary>
@@ -115,12 +113,11 @@ namespace NationalInstruments.PackageManagement.Store
 
             var storeItem = await _storeApi.GetItemAsync(storeParameters);
             var downloadItem = storeItem?.DownloadItems?.FirstOrDefault(
-                (StoreItemDownload download)
-                => download.Installers != null &&
+                download => download.Installers != null &&
                     download.Installers.Any(
-                        (StoreItemInstaller installer) => installer.Updates != null &&
+                        installer => installer.Updates != null &&
                             installer.Updates.Any(
-                                (StoreItemUpdate update) => update.PackageName == installedStorePackage.Name
+                                update => update.PackageName == installedStorePackage.Name
                                     && update.PackageVersion == installedStorePackage.Version)));
 
             if (downloadItem == null)

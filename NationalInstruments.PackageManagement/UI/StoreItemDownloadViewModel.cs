@@ -213,8 +213,7 @@ namespace NationalInstruments.PackageManagement.UI
             IEnumerable<string> languageIds;
             if(installerConfiguration.Languages.Any(storeIdValue => storeIdValue.Value == "All"))
             {
-                var allIds = SupportedSoftwareLanguages.Strings.Except(new[]{"All"});
-                languageIds = allIds;
+                languageIds = SupportedSoftwareLanguages.Strings.Except(new[]{"All"});
             }
             else
             {

@@ -17,17 +17,14 @@ namespace NationalInstruments.PackageManagement.UI
             Configuration = installer.Configuration != null ? new StoreItemInstallerConfigurationViewModel(installer.Configuration) : null;
             OnlineInstaller = installer.OnlineInstaller != null ? new StoreItemFeedInstallerViewModel(installer.OnlineInstaller) : null;
 
-            var feeds = _installer.Repositories;
-            Repositories = feeds?.Select(repository => new StoreItemFeedViewModel(repository));
+            Repositories = _installer.Repositories?.Select(repository => new StoreItemFeedViewModel(repository));
             
-            var updates = _installer.Updates;
-            Updates = updates?.OrderBy(update => update.PackageVersion ?? update.UpdateVersion ?? string.Empty, _versionComparer)
+            Updates = _installer.Updates?.OrderBy(update => update.PackageVersion ?? update.UpdateVersion ?? string.Empty, _versionComparer)
                 .Select(minorRelease => new StoreItemUpdateViewModel(minorRelease))
                 .ToList()
                 .AsReadOnly();
 
-            var suiteContents = _installer.SuiteContents;
-            SuiteContents = suiteContents?.Select(suiteContent => new StoreItemSuiteContentViewModel(suiteContent))
+            SuiteContents = _installer.SuiteContents?.Select(suiteContent => new StoreItemSuiteContentViewModel(suiteContent))
                 .ToList();
         }
 
