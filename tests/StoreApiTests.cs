@@ -166,6 +166,11 @@ namespace NationalInstruments.PackageManagement.Tests
 
                 Assert.Equal("Data Acquisition Driver", item.Name);
                 Assert.Equal(new DateTime(2026, 5, 4, 10, 0, 0, DateTimeKind.Utc), item.LastUpdated.ToUniversalTime());
+                var dotted = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+                dotted.DateTimeFormat.TimeSeparator = ".";
+                CultureInfo.CurrentCulture = dotted;
+                item.LastUpdated = item.LastUpdated;
+                Assert.Equal(new DateTime(2026, 5, 4, 10, 0, 0, DateTimeKind.Utc), item.LastUpdated.ToUniversalTime());
                 Assert.Equal(new[] { "2026 Q2", "2025 Q3" }, item.DownloadItems.Select(download => download.DownloadItemVersion));
                 await Assert.ThrowsAsync<HttpRequestException>(() => api.GetItemAsync(new StoreParameters { ItemId = 999 }));
 

@@ -32,6 +32,7 @@ namespace NationalInstruments.PackageManagement.Tests
             Assert.Equal("daq-2026q2-x64-en", install.StoreInstallerGuid);
             Assert.True(search.IsValid);
             Assert.Equal(ProtocolController.SearchStoreItem, search.Controller);
+            Assert.Equal(ProtocolController.SearchStoreItem, new ProtocolUriParser("nipkg://store/1.0/items/").Controller);
         }
 
         [Theory]
@@ -50,6 +51,8 @@ namespace NationalInstruments.PackageManagement.Tests
         [InlineData("https://www.vendor.example/page?a=1", "https://www.vendor.example/page?a=1&prodref={0}")]
         [InlineData("https://www.vendor.example/page?a=1&prodref=other&b=2", "https://www.vendor.example/page?a=1&prodref={0}&b=2")]
         [InlineData("https://www.vendor.example/page?prodref={0}", "https://www.vendor.example/page?prodref={0}")]
+        [InlineData("https://www.vendor.example/page#top", "https://www.vendor.example/page?prodref={0}#top")]
+        [InlineData("https://www.vendor.example/page?prodref=other#top", "https://www.vendor.example/page?prodref={0}#top")]
         public void AddsTheProductReference(string url, string expected)
         {
             var reference = UI.Shared.NIPkgProductReference.ProductReference;

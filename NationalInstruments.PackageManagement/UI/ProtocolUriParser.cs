@@ -41,8 +41,8 @@ namespace NationalInstruments.PackageManagement.UI
                         string action = actionSegments[2];
 
                         // Handle "items" action specially as it is the only action
-                        // that has no additional lower segments
-                        if (action == _searchAction)
+                        // that has no additional lower segments (a browser may end it with "/")
+                        if (action.TrimEnd('/') == _searchAction)
                         {
                             Controller = ProtocolController.SearchStoreItem;
                         }

@@ -89,8 +89,9 @@ namespace NationalInstruments.PackageManagement.UI
                 string replacedUrl = url.Substring(0, startIndex);
                 replacedUrl += _productReference;
 
-                // prodref param may not be the last param in this url: there still may remain other params.
-                int ampersandIndex = url.Substring(startIndex).IndexOf('&');
+                // prodref param may not be the last param in this url: there still may remain other params
+                // or a fragment anchor.
+                int ampersandIndex = url.Substring(startIndex).IndexOfAny(new[] { '&', '#' });
                 if (ampersandIndex != -1)
                 {
                     replacedUrl += url.Substring(startIndex + ampersandIndex);
@@ -100,6 +101,11 @@ namespace NationalInstruments.PackageManagement.UI
             }
             else
             {
+                // a fragment anchor stays at the end, after the query string
+                int fragmentIndex = url.IndexOf('#');
+                string fragment = fragmentIndex == -1 ? string.Empty : url.Substring(fragmentIndex);
+                url = url.Substring(0, url.Length - fragment.Length);
+
                 // if the url has no query parameters, add the prodref as query parameter
                 if (!url.Contains("?"))
                 {
@@ -111,7 +117,7 @@ namespace NationalInstruments.PackageManagement.UI
                 }
 
                 // add prodref parameter to end of query string
-                url = url + _prodrefParam + _productReference;
+                url = url + _prodrefParam + _productReference + fragment;
             }
 
             return url;

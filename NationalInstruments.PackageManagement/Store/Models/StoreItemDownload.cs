@@ -40,7 +40,7 @@ namespace NationalInstruments.PackageManagement.Store.Models
             }
             set
             {
-                this.LastUpdatedString = value.ToString(StoreItem.DateTimeFormat);
+                this.LastUpdatedString = value.ToString(StoreItem.DateTimeFormat, CultureInfo.InvariantCulture);
             }
         }
 

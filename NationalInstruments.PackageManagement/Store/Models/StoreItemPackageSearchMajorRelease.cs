@@ -30,7 +30,7 @@ namespace NationalInstruments.PackageManagement.Store.Models
         DateTime.TryParseExact(LastUpdatedString, StoreItem.DateTimeFormat, CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal, out converted);
         return converted;
       }
-      set => LastUpdatedString = value.ToString(StoreItem.DateTimeFormat);
+      set => LastUpdatedString = value.ToString(StoreItem.DateTimeFormat, CultureInfo.InvariantCulture);
     }
 
     [DataMember(Name = "isSuite")]

@@ -59,7 +59,7 @@ namespace NationalInstruments.PackageManagement.Store.Models
             }
             set
             {
-                this.UpdateDateString = value.ToString(StoreItem.DateTimeFormat);
+                this.UpdateDateString = value.ToString(StoreItem.DateTimeFormat, CultureInfo.InvariantCulture);
             }
         }
 
